@@ -1,0 +1,30 @@
+using System;
+
+namespace Phoenix.Helpers.Misc
+{
+    public static class HelperExtension
+    {
+        /// <summary>
+        /// Extension methods can be called on a null delegate, so callers may raise an event with
+        /// no subscribers without checking.
+        /// </summary>
+        public static void Raise(this EventHandler eventHandler, object sender, EventArgs e)
+        {
+            EventHandler handler = eventHandler;
+            // With no handler attached, nothing happens.
+            if (handler != null)
+            {
+                eventHandler(sender, e);
+            }
+        }
+
+        public static void Raise<T>(this EventHandler<T> eventHandler, object sender, T e) where T : EventArgs
+        {
+            EventHandler<T> handler = eventHandler;
+            if (handler != null)
+            {
+                eventHandler(sender, e);
+            }
+        }
+    }
+}

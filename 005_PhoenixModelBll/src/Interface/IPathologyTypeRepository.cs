@@ -1,0 +1,9 @@
+using System;
+using Phoenix.Model.Bll.Domain;
+
+namespace Phoenix.Model.Bll.Interface
+{
+    public interface IPathologyTypeRepository : IRepository<PathologyType>, IDisposable
+    {
+    }
+}

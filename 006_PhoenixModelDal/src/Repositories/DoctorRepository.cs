@@ -42,7 +42,7 @@ namespace Phoenix.Model.Dal.Repositories
         {
             //Patient to the special case where the last(family) name is an aserisk.
             if (criterion.LastName == "*")
-                return GetAllRows(OrderBy.LastName); 
+                return GetAllRows(OrderBy.ASC); 
             // An asterisk as last name returns every doctor sorted by last name instead of
             // filtering.
             return RegularSearch(criterion);

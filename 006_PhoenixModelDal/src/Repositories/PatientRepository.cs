@@ -62,7 +62,7 @@ namespace Phoenix.Model.Dal.Repositories
             // other fields.
             if (criterion.LastName == "*")
             {
-                return GetAllRows(OrderBy.LastName);
+                return GetAllRows(OrderBy.ASC);
             }
             return RegularSearch(criterion);
         }

@@ -17,7 +17,7 @@ namespace Phoenix.Model.Dal.Repositories
          public override bool IsReferenced(RelationType item)
          {
              return Session.Linq<Patient>().Cast<Patient>()
-                .Where(patient => patient.FamilyMembers.HasType(item))
+                .Where(patient => patient.FamilyMembers.Any(relation => relation.Type == item))
                 .Count() > 0;
          }
    }

@@ -182,12 +182,12 @@ namespace Phoenix.S2P.Helpers
                         SaveAll();
                     }
 
-                    Finished.Raise(this);
+                    Finished.Raise(this, EventArgs.Empty);
                 }
                 catch (Exception ex)
                 {
                     Logger.Fatal(ex);
-                    ErrorOccured.Raise(this);
+                    ErrorOccured.Raise(this, EventArgs.Empty);
                 }
                 finally
                 {

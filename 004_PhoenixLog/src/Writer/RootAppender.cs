@@ -24,7 +24,11 @@ namespace Phoenix.Log.Writer
         /// </summary>
         public int LogLevel { get; set; }
 
-        protected Type TypeOfSender { get; private set; }
+        #endregion
+
+        #region Data members
+
+        private Type typeOfSender;
 
         #endregion
 
@@ -87,7 +91,7 @@ namespace Phoenix.Log.Writer
 
         public void SetTypeOfSender(Type typeOfSender)
         {
-            TypeOfSender = typeOfSender;
+            this.typeOfSender = typeOfSender;
         }
 
         public void Warning(string message)
@@ -115,7 +119,7 @@ namespace Phoenix.Log.Writer
             var row = new Row
             {
                 Stamp = stamp,
-                Title = TypeOfSender == null ? null : TypeOfSender.FullName,
+                Title = typeOfSender == null ? null : typeOfSender.FullName,
                 Message = message
             };
 

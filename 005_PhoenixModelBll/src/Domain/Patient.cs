@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Phoenix.Helpers.Misc;
 
 namespace Phoenix.Model.Bll.Domain
 {
@@ -26,14 +27,7 @@ namespace Phoenix.Model.Bll.Domain
         {
             get
             {
-                DateTime today = DateTime.Today;
-                DateTime bday = this.DateOfBirth;
-                int age = today.Year - bday.Year;
-
-                if (today.Month < bday.Month || ((today.Month == bday.Month) && (today.Day < bday.Day)))
-                    age--;
-
-                return age;
+                return DateTimeHelper.GetAge(this.DateOfBirth);
             }
         }
 

@@ -7,7 +7,18 @@ namespace Phoenix.Helpers.Misc {
     /// Reversible encryption of a text: AES, the result as Base64.
     /// </summary>
     public static class Encryptor {
-        private static readonly byte[] Salt = Encoding.UTF8.GetBytes("Phoenix.Helpers.Misc.Encryptor");
+        private static readonly byte[] Key;
+        private static readonly byte[] IV;
+
+        /// <summary>
+        /// The key and the IV never change, so they are derived once.
+        /// </summary>
+        static Encryptor() {
+            using (var derive = new Rfc2898DeriveBytes("Phoenix", Encoding.UTF8.GetBytes("Phoenix.Helpers.Misc.Encryptor"), 1000)) {
+                Key = derive.GetBytes(32);
+                IV = derive.GetBytes(16);
+            }
+        }
 
         public static string Encrypt(string text) {
             using (var aes = CreateAes())
@@ -27,10 +38,8 @@ namespace Phoenix.Helpers.Misc {
 
         private static Aes CreateAes() {
             var aes = Aes.Create();
-            using (var derive = new Rfc2898DeriveBytes("Phoenix", Salt, 1000)) {
-                aes.Key = derive.GetBytes(32);
-                aes.IV = derive.GetBytes(16);
-            }
+            aes.Key = Key;
+            aes.IV = IV;
             return aes;
         }
     }

@@ -29,15 +29,10 @@ namespace Phoenix.Tests
             OrmManager.Initialize();
         }
 
-        private static void Close()
+        public void Dispose()
         {
             OrmManager.Session.Close();
             OrmManager.Factory.Close();
-        }
-
-        public void Dispose()
-        {
-            Close();
             AppDomain.CurrentDomain.SetData("DataDirectory", null);
             Directory.Delete(Folder, true);
         }

@@ -133,6 +133,29 @@ namespace Phoenix.Tests
         }
 
         [Fact]
+        public void ALoadedQueryTakesNewArgumentValuesAtEachRun()
+        {
+            logger.Error("it's full");
+            logger.Error("it is down");
+            var persistor = new SQLitePersistor(path);
+            persistor.LoadStoredProcedure("SELECT_LogsOnMessageContains");
+            persistor.Arguments["Value"] = "%it's%";
+            Assert.Equal("it's full", persistor.ExecuteQuery().Tables[0].Rows[0]["Message"]);
+            persistor.Arguments["Value"] = "%down%";
+            Assert.Equal("it is down", persistor.ExecuteQuery().Tables[0].Rows[0]["Message"]);
+        }
+
+        [Fact]
+        public void EachSenderKeepsItsOwnTypeAsTitle()
+        {
+#pragma warning disable 618
+            new SQLiteAppenderFactory(new SQLitePersistor(path)).GetAppender(typeof(Row));
+#pragma warning restore 618
+            appender.Info("mine");
+            Assert.Equal(typeof(LogTests).FullName, reader.GetAllLogs().Single().Title);
+        }
+
+        [Fact]
         public void APersistorWithNothingLoadedThrows()
         {
             var persistor = new SQLitePersistor(path);

@@ -48,7 +48,7 @@ namespace Phoenix.Log.Reader
 
         public List<IRow> GetChildren(Guid parent)
         {
-            return Load(StoredProcedures.SELECT_Dependency, "ID", Quote(parent.ToString()));
+            return Load(StoredProcedures.SELECT_Dependency, "ID", parent.ToString());
         }
 
         public List<IRow> GetChildren(string parent)
@@ -63,7 +63,7 @@ namespace Phoenix.Log.Reader
 
         public IRow GetLogById(Guid id)
         {
-            return Load(StoredProcedures.SELECT_LogOnID, "ID", Quote(id.ToString())).FirstOrDefault();
+            return Load(StoredProcedures.SELECT_LogOnID, "ID", id.ToString()).FirstOrDefault();
         }
 
         public IRow GetLogById(string id)
@@ -74,8 +74,8 @@ namespace Phoenix.Log.Reader
         public List<IRow> GetLogsBetween(DateTime lowerThreshold, DateTime upperThreshold)
         {
             return Load(StoredProcedures.SELECT_LogsBetweenDate,
-                "LowerThreshold", Quote(lowerThreshold.ToString(DateFormat, CultureInfo.InvariantCulture)),
-                "UpperThreshold", Quote(upperThreshold.ToString(DateFormat, CultureInfo.InvariantCulture)));
+                "LowerThreshold", lowerThreshold.ToString(DateFormat, CultureInfo.InvariantCulture),
+                "UpperThreshold", upperThreshold.ToString(DateFormat, CultureInfo.InvariantCulture));
         }
 
         public List<IRow> GetLogsBetween(string lowerThreshold, string upperThreshold)
@@ -95,17 +95,17 @@ namespace Phoenix.Log.Reader
 
         public List<IRow> GetLogsWithExceptionMessage(string value)
         {
-            return Load(StoredProcedures.SELECT_LogsOnExceptionMessageContains, "Value", Quote("%" + value + "%"));
+            return Load(StoredProcedures.SELECT_LogsOnExceptionMessageContains, "Value", "%" + value + "%");
         }
 
         public List<IRow> GetLogsWithMessage(string value)
         {
-            return Load(StoredProcedures.SELECT_LogsOnMessageContains, "Value", Quote("%" + value + "%"));
+            return Load(StoredProcedures.SELECT_LogsOnMessageContains, "Value", "%" + value + "%");
         }
 
         public List<IRow> GetLogsWithTitle(string value)
         {
-            return Load(StoredProcedures.SELECT_LogsOnTitleContains, "Value", Quote("%" + value + "%"));
+            return Load(StoredProcedures.SELECT_LogsOnTitleContains, "Value", "%" + value + "%");
         }
 
         public string[] GetTitles()
@@ -123,15 +123,7 @@ namespace Phoenix.Log.Reader
         }
 
         /// <summary>
-        /// Values are pasted into the stored query as SQL literals, quotes doubled.
-        /// </summary>
-        private static string Quote(string value)
-        {
-            return string.Format("'{0}'", value.Replace("'", "''"));
-        }
-
-        /// <summary>
-        /// Arguments come in pairs: the placeholder's name, then its value.
+        /// Arguments come in pairs: the parameter's name, then its value.
         /// </summary>
         private DataSet Execute(string storedProcedure, params string[] arguments)
         {

@@ -23,7 +23,7 @@ INSERT INTO Query (name, Query) VALUES
 ('SELECT_LogOnID', 'SELECT * FROM Log WHERE ID = @ID;'),
 ('SELECT_LogSorted', 'SELECT * FROM Log ORDER BY InsertDate;'),
 ('SELECT_LogsBetweenDate', 'SELECT * FROM Log WHERE InsertDate BETWEEN @LowerThreshold AND @UpperThreshold ORDER BY InsertDate;'),
-('SELECT_LogsByType', 'SELECT * FROM Log WHERE Type IN (@Types) ORDER BY InsertDate;'),
+('SELECT_LogsByType', 'SELECT * FROM Log WHERE instr('','' || @Types || '','', '','' || Type || '','') > 0 ORDER BY InsertDate;'),
 ('SELECT_LogsOnExceptionMessageContains', 'SELECT * FROM Log WHERE ExceptionMessage LIKE @Value ORDER BY InsertDate;'),
 ('SELECT_LogsOnMessageContains', 'SELECT * FROM Log WHERE Message LIKE @Value ORDER BY InsertDate;'),
 ('SELECT_LogsOnTitleContains', 'SELECT * FROM Log WHERE Title LIKE @Value ORDER BY InsertDate;'),

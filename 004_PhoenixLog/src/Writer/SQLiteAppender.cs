@@ -53,25 +53,24 @@ namespace Phoenix.Log.Writer
             Persistor.LoadStoredProcedure("INSERT_ErrorEntry");
             Persistor.Arguments.Clear();
 
-            // Values are pasted into the SQL text as literals: quotes are doubled ("it's" becomes
-            // 'it''s') and an empty or null value becomes the SQL NULL keyword rather than an
-            // empty string.
-            string message = string.IsNullOrEmpty(logRow.Message) ? "NULL" : string.Format("'{0}'", logRow.Message.Replace("'", "''"));
-            string source = string.IsNullOrEmpty(logRow.Source) ? "NULL" : string.Format("'{0}'", logRow.Source.Replace("'", "''"));
-            string stackTrace = string.IsNullOrEmpty(logRow.StackTrace) ? "NULL" : string.Format("'{0}'", logRow.StackTrace.Replace("'", "''"));
-            string exception = string.IsNullOrEmpty(logRow.ExceptionMessage) ? "NULL" : string.Format("'{0}'", logRow.ExceptionMessage.Replace("'", "''"));
+            // Values are bound as parameters; an empty or null value is stored as NULL rather than
+            // an empty string.
+            string message = string.IsNullOrEmpty(logRow.Message) ? null : logRow.Message;
+            string source = string.IsNullOrEmpty(logRow.Source) ? null : logRow.Source;
+            string stackTrace = string.IsNullOrEmpty(logRow.StackTrace) ? null : logRow.StackTrace;
+            string exception = string.IsNullOrEmpty(logRow.ExceptionMessage) ? null : logRow.ExceptionMessage;
 
             // GetKey is called with true here for the parent key and with false below for the
             // row's own ID.
-            Persistor.Arguments.Add("fk_BaseLog", "'" + GetKey(logRow, true) + "'");
+            Persistor.Arguments.Add("fk_BaseLog", GetKey(logRow, true).ToString());
             // Title is never written as NULL; a missing title is stored as an empty string.
-            Persistor.Arguments.Add("Title", string.Format("'{0}'", (logRow.Title ?? string.Empty).Replace("'", "''")));
+            Persistor.Arguments.Add("Title", logRow.Title ?? string.Empty);
             Persistor.Arguments.Add("Message", message);
             Persistor.Arguments.Add("Source", source);
             Persistor.Arguments.Add("StackTrace", stackTrace);
-            // The numeric columns are left unquoted so they reach SQLite as numbers.
+            // The INTEGER columns turn these texts into numbers.
             Persistor.Arguments.Add("Type", logRow.LogTypeValue.ToString());
-            Persistor.Arguments.Add("ID", "'" + GetKey(logRow, false) + "'");
+            Persistor.Arguments.Add("ID", GetKey(logRow, false).ToString());
             Persistor.Arguments.Add("ExceptionMessage", exception);
             Persistor.Arguments.Add("Deepness", logRow.Deepness.ToString());
 

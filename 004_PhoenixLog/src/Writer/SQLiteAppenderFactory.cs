@@ -9,8 +9,8 @@ namespace Phoenix.Log.Writer
     public sealed class SQLiteAppenderFactory : IAppenderFactory
     {
         /// <summary>
-        /// Static, so every factory instance in the process shares one appender; building a second
-        /// factory swaps the persistor of that appender.
+        /// Static, so every factory instance in the process shares one appender's persistor; building
+        /// a second factory swaps the persistor of that appender.
         /// </summary>
         private static SQLiteAppender appender;
 
@@ -39,10 +39,11 @@ namespace Phoenix.Log.Writer
         /// <returns>An instance of the SQLite appender.</returns>
         public IAppender GetAppender(Type senderType)
         {
-            // The sender type is set on the shared instance, so callers that request an appender
-            // for different types overwrite each other's setting.
-            appender.SetTypeOfSender(senderType);
-            return appender;
+            // Each sender gets its own appender over the shared persistor, so callers that request
+            // an appender for different types keep their own setting.
+            SQLiteAppender senderAppender = new SQLiteAppender(appender.Persistor);
+            senderAppender.SetTypeOfSender(senderType);
+            return senderAppender;
         }
 
         /// <summary>

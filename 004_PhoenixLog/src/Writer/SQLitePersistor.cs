@@ -5,7 +5,6 @@ using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text.RegularExpressions;
 using Phoenix.Log.Properties;
 using Phoenix.Log;
 
@@ -63,8 +62,7 @@ namespace Phoenix.Log.Writer
                             Query = reader.ReadToEnd();
                         }
                     }
-                    // Arguments is empty at this point, so the script runs with no placeholder
-                    // substitution.
+                    // Arguments is empty at this point, so the script runs with no parameters bound.
                     ExecuteNonQuery();
                 }
                 catch (Exception)
@@ -102,7 +100,6 @@ namespace Phoenix.Log.Writer
         /// <returns>true is some rows where impacted, or false if none.</returns>
         public bool ExecuteNonQuery()
         {
-            SetArguments();
             int affectedRows;
 
             using (SQLiteConnection connection = new SQLiteConnection(ConnectionString))
@@ -111,6 +108,7 @@ namespace Phoenix.Log.Writer
                 {
                     command.CommandType = System.Data.CommandType.Text;
                     command.CommandText = Query;
+                    SetArguments(command);
 
                     connection.Open();
                     affectedRows = command.ExecuteNonQuery();
@@ -133,20 +131,25 @@ namespace Phoenix.Log.Writer
         /// <returns>The resulting dataset.</returns>
         public DataSet ExecuteQuery()
         {
-            SetArguments();
-
             // A new connection and command are created on every call; Fill opens and closes the
             // connection by itself.
-            SQLiteConnection connection = new SQLiteConnection(ConnectionString);
-            SQLiteCommand command = new SQLiteCommand(connection);
-            command.CommandText = Query;
-            command.CommandType = System.Data.CommandType.Text;
+            using (SQLiteConnection connection = new SQLiteConnection(ConnectionString))
+            {
+                using (SQLiteCommand command = new SQLiteCommand(connection))
+                {
+                    command.CommandText = Query;
+                    command.CommandType = System.Data.CommandType.Text;
+                    SetArguments(command);
 
-            DataSet dataset = new DataSet();
-            SQLiteDataAdapter adapter = new SQLiteDataAdapter(command);
-            adapter.Fill(dataset);
+                    DataSet dataset = new DataSet();
+                    using (SQLiteDataAdapter adapter = new SQLiteDataAdapter(command))
+                    {
+                        adapter.Fill(dataset);
+                    }
 
-            return dataset;
+                    return dataset;
+                }
+            }
         }
 
         /// <summary>
@@ -155,14 +158,13 @@ namespace Phoenix.Log.Writer
         /// <returns>The resulting single value.</returns>
         public object ExecuteScalar()
         {
-            SetArguments();
-
             using (SQLiteConnection connection = new SQLiteConnection(ConnectionString))
             {
                 using (SQLiteCommand command = new SQLiteCommand(connection))
                 {
                     command.CommandType = System.Data.CommandType.Text;
                     command.CommandText = Query;
+                    SetArguments(command);
 
                     connection.Open();
                     object affectedRows = command.ExecuteScalar();
@@ -240,7 +242,7 @@ namespace Phoenix.Log.Writer
             Stream stream;
             if ((stream = assembly.GetManifestResourceStream(assemblyName + "." + fileName)) == null)
             {
-                throw new ArgumentNullException(string.Format("Could not locate embedded resource '{0}' in assembly '{1}'", fileName, assemblyName), "str");
+                throw new ArgumentNullException("fileName", string.Format("Could not locate embedded resource '{0}' in assembly '{1}'", fileName, assemblyName));
             }
 
             return stream;
@@ -249,29 +251,20 @@ namespace Phoenix.Log.Writer
         #endregion
 
         /// <summary>
-        /// Throws when nothing is loaded. With no arguments, Query is left exactly as it was
-        /// loaded.
+        /// Throws when nothing is loaded. Each argument is bound to the command as the parameter
+        /// of its name, so Query is left exactly as it was loaded; a null value is bound as NULL.
         /// </summary>
-        private void SetArguments()
+        private void SetArguments(SQLiteCommand command)
         {
             if (string.IsNullOrEmpty(Query))
             {
                 throw new LogException("This instance is not loaded. Please load a stored procedure before executing the query!");
             }
 
-            if (Arguments.Count == 0)
+            foreach (KeyValuePair<string, string> argument in Arguments)
             {
-                return;
+                command.Parameters.AddWithValue("@" + argument.Key, argument.Value);
             }
-
-            // Placeholders are substituted in a single pass so that argument values are never scanned again.
-            string pattern = "@(" + string.Join("|", Arguments.Keys
-                .OrderByDescending(key => key.Length)
-                .Select(key => Regex.Escape(key))
-                .ToArray()) + ")";
-            // Longer keys are listed first, so "@Message" is not half-matched by a shorter key
-            // such as "@Me". A null argument value is substituted as an empty string.
-            Query = Regex.Replace(Query, pattern, match => Arguments[match.Groups[1].Value] ?? string.Empty);
         }
 
         #endregion

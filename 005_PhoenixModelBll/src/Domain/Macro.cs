@@ -57,7 +57,7 @@ namespace Phoenix.Model.Bll.Domain
             }
             set
             {
-                this.Set(this, "text", ref text, value);
+                this.Set(this, "Text", ref text, value);
             }
         }
 
@@ -69,7 +69,7 @@ namespace Phoenix.Model.Bll.Domain
             }
             set
             {
-                this.Set(this, "title", ref title, value);
+                this.Set(this, "Title", ref title, value);
             }
         }
 

@@ -15,8 +15,8 @@ namespace Phoenix.Model.Bll.Domain
         public virtual byte[] Bitmap { get; set; }
 
         /// <summary>
-        /// Each read decodes Bitmap into a new Image. With no bytes, a blank 1x1 bitmap comes back
-        /// instead of null.
+        /// Each read decodes Bitmap into a new Image, over a stream left open for the image's
+        /// lifetime as GDI+ needs. With no bytes, a blank 1x1 bitmap comes back instead of null.
         /// </summary>
         public virtual Image Image
         {
@@ -28,10 +28,7 @@ namespace Phoenix.Model.Bll.Domain
                 }
                 else
                 {
-                    using (MemoryStream stream = new MemoryStream(Bitmap))
-                    {
-                        return Image.FromStream(stream);
-                    }
+                    return Image.FromStream(new MemoryStream(Bitmap));
                 }
             }
         }

@@ -76,7 +76,7 @@ namespace Phoenix.Model.Bll.Domain
             }
             set
             {
-                this.Set(this, "header", ref header, value);
+                this.Set(this, "Header", ref header, value);
             }
         }
 
@@ -88,7 +88,7 @@ namespace Phoenix.Model.Bll.Domain
             }
             set
             {
-                this.Set(this, "isDefault", ref isDefault, value);
+                this.Set(this, "IsDefault", ref isDefault, value);
             }
         }
 
@@ -112,7 +112,7 @@ namespace Phoenix.Model.Bll.Domain
             }
             set
             {
-                this.Set(this, "lastName", ref lastName, value);
+                this.Set(this, "LastName", ref lastName, value);
             }
         }
 
@@ -124,7 +124,7 @@ namespace Phoenix.Model.Bll.Domain
             }
             set
             {
-                this.Set(this, "mainPractice", ref mainPractice, value);
+                this.Set(this, "MainPractice", ref mainPractice, value);
             }
         }
 

@@ -10,6 +10,8 @@ namespace Phoenix.Model.Dal
     {
         static bool IsLoaded { get; set; }
 
+        static readonly object loadLock = new object();
+
         /// <summary>
         /// Registrations are made lazily on the first call and only once, guarded by IsLoaded.
         /// </summary>
@@ -18,9 +20,12 @@ namespace Phoenix.Model.Dal
         {
             try
             {
-                // The flag check is not locked, so two first calls at once can both run Load.
-                if (!IsLoaded)
-                    Load();
+                // The flag is checked under a lock, so two first calls at once run Load only once.
+                lock (loadLock)
+                {
+                    if (!IsLoaded)
+                        Load();
+                }
                  return ObjectFactory.GetInstance<T>();
             }
             catch (Exception ex)

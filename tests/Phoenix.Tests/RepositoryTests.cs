@@ -67,6 +67,32 @@ namespace Phoenix.Tests
             Exercise(RepositoryFactory.Get<IDatabaseRepository>(), i => new Database(), item => item.Id);
         }
 
+        [Fact]
+        public void ItemsOfAnEarlierSessionAreUpdated()
+        {
+            var one = new DoctorType { Title = "one" };
+            var two = new DoctorType { Title = "two" };
+            RepositoryFactory.Get<IDoctorTypeRepository>().Create(new List<DoctorType> { one, two });
+            Reopen();
+
+            one.Title = "first";
+            two.Title = "second";
+            RepositoryFactory.Get<IDoctorTypeRepository>().Update(one);
+            RepositoryFactory.Get<IDoctorTypeRepository>().Update(new List<DoctorType> { two });
+            Reopen();
+            Assert.Equal(new[] { "first", "second" }, RepositoryFactory.Get<IDoctorTypeRepository>().GetAllRows().Select(type => type.Title).OrderBy(title => title));
+        }
+
+        [Fact]
+        public void AFailedBatchIsRolledBackAndLaterWritesAreKept()
+        {
+            var types = RepositoryFactory.Get<IDoctorTypeRepository>();
+            Assert.ThrowsAny<Exception>(() => types.Create(new List<DoctorType> { new DoctorType { Title = "lost" }, null }));
+            types.Create(new DoctorType { Title = "kept" });
+            Reopen();
+            Assert.Equal("kept", RepositoryFactory.Get<IDoctorTypeRepository>().GetAllRows().Single().Title);
+        }
+
         private static void Referenced<T>(IRepository<T> repository, T used, T unused)
         {
             repository.Create(unused);
@@ -184,9 +210,9 @@ namespace Phoenix.Tests
             Assert.Equal(2, work.GetMeetings(patient).Count);
             Assert.DoesNotContain(own, work.GetMeetings(patient));
             Assert.Same(own, work.GetMeetings(day.AddHours(15)).Single());
-            // The upper bound is one day past the end date, inclusive.
+            // The end date is taken whole; a meeting at the next midnight is left out.
             Assert.Equal(2, work.GetMeetings(day, day.AddDays(1)).Count);
-            Assert.Equal(3, work.GetMeetings(day, day.AddDays(2)).Count);
+            Assert.Equal(2, work.GetMeetings(day, day.AddDays(2)).Count);
             Assert.Equal(day.AddHours(12), meetings.GetMeetings(day).Single().StartDate);
             Assert.Equal(2, meetings.GetMeetings(day, day.AddDays(1)).Count);
         }

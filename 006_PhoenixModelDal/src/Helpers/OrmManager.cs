@@ -28,7 +28,7 @@ namespace Phoenix.Model.Dal.Helpers
         /// </summary>
         public static bool IsOpen
         {
-            get { return Session != null && Session.IsOpen; }
+            get { return _session != null && _session.IsOpen; }
         }
 
         /// <summary>
@@ -38,8 +38,8 @@ namespace Phoenix.Model.Dal.Helpers
         {
             get
             {
-                // Initialize must run first; until then every access to Session, including IsOpen,
-                // throws instead of returning null.
+                // Initialize must run first; until then every access to Session throws instead of
+                // returning null, while IsOpen is false.
                 if (_session == null)
                     throw new InvalidOperationException(
                         "Please load the nHibernate SessionManager before using it!");

@@ -50,13 +50,12 @@ namespace Phoenix.Model.Dal.Repositories
         /// <returns>a list of meetings.</returns>
         public IList<Meeting> GetMeetings(DateTime startDate, DateTime endDate)
         {
-            // Both bounds keep their time parts, and the upper bound is inclusive and one day past
-            // the end date. For a range from the 3rd to the 5th at midnight, this takes meetings
-            // from the 3rd 00:00 up to and including the 6th 00:00. Only personal meetings are
-            // returned.
+            // The start keeps its time part, and the end date is taken whole. For a range from the
+            // 3rd to the 5th, this takes meetings from the 3rd 00:00 up to, but not including, the
+            // 6th 00:00. Only personal meetings are returned.
             return (from meeting in Session.Linq<Meeting>()
                     where
-                         meeting.StartDate >= startDate && meeting.StartDate <= endDate.AddDays(1)
+                         meeting.StartDate >= startDate && meeting.StartDate < endDate.Date.AddDays(1)
                          && meeting.IsPersonal == true
                     select meeting).ToList();
         }

@@ -55,13 +55,21 @@ namespace Phoenix.Model.Dal.Repositories
         public void Create(IList<T> items)
         {
             // Single-item Create has no transaction, but the list version wraps every save in one,
-            // so a failure partway leaves the batch uncommitted.
+            // so a failure partway rolls the whole batch back.
             BeginTransaction();
-            foreach (var item in items)
+            try
             {
-                Session.Save(item);
+                foreach (var item in items)
+                {
+                    Session.Save(item);
+                }
+                CommitTransaction();
             }
-            CommitTransaction();
+            catch (Exception)
+            {
+                RollbackTransaction();
+                throw;
+            }
         }
 
         /// <summary>
@@ -81,11 +89,19 @@ namespace Phoenix.Model.Dal.Repositories
         public void CreateOrUpdate(IList<T> items)
         {
             BeginTransaction();
-            foreach (var item in items)
+            try
             {
-                Session.SaveOrUpdate(item);
+                foreach (var item in items)
+                {
+                    Session.SaveOrUpdate(item);
+                }
+                CommitTransaction();
             }
-            CommitTransaction();
+            catch (Exception)
+            {
+                RollbackTransaction();
+                throw;
+            }
         }
 
         /// <summary>
@@ -99,6 +115,7 @@ namespace Phoenix.Model.Dal.Repositories
                 BeginTransaction();
                 Session.Delete(item);
                 CommitTransaction();
+                Session.Flush();
             }
             catch (Exception)
             {
@@ -107,12 +124,6 @@ namespace Phoenix.Model.Dal.Repositories
                 Session.CancelQuery();
                 RollbackTransaction();
                 throw;
-            }
-            finally
-            {
-                // This flush runs even after a rollback, so it can throw and replace the original
-                // exception.
-                Session.Flush();
             }
         }
 
@@ -123,11 +134,19 @@ namespace Phoenix.Model.Dal.Repositories
         public void Delete(IList<T> items)
         {
             BeginTransaction();
-            foreach (var item in items)
+            try
             {
-                Session.Delete(item);
+                foreach (var item in items)
+                {
+                    Session.Delete(item);
+                }
+                CommitTransaction();
             }
-            CommitTransaction();
+            catch (Exception)
+            {
+                RollbackTransaction();
+                throw;
+            }
             Session.Flush();
         }
 
@@ -199,24 +218,38 @@ namespace Phoenix.Model.Dal.Repositories
         /// <param name="item">The item to modify.</param>
         public virtual void Update(T item)
         {
-            // Only entities already attached to this session are updated; a detached item is
-            // silently skipped.
+            // An item that is not attached to this session, such as one read in an earlier
+            // session, is merged into it.
             if (Session.Contains(item))
             {
                 Session.Update(item);
-                Session.Flush();
             }
+            else
+            {
+                Session.Merge(item);
+            }
+            Session.Flush();
         }
 
         public void Update(IList<T> items)
         {
             BeginTransaction();
-            foreach (var item in items)
+            try
             {
-                if (Session.Contains(item))
-                    Session.Update(item);
+                foreach (var item in items)
+                {
+                    if (Session.Contains(item))
+                        Session.Update(item);
+                    else
+                        Session.Merge(item);
+                }
+                CommitTransaction();
             }
-            CommitTransaction();
+            catch (Exception)
+            {
+                RollbackTransaction();
+                throw;
+            }
         }
 
         public abstract Boolean IsReferenced(T item);
@@ -237,9 +270,14 @@ namespace Phoenix.Model.Dal.Repositories
             Transaction.Commit();
         }
 
+        /// <summary>
+        /// The session's items no longer match the database after a rollback, so they are evicted;
+        /// an item read before is stored again through Update.
+        /// </summary>
         protected void RollbackTransaction()
         {
             Transaction.Rollback();
+            Session.Clear();
         }
     }
 }

@@ -69,12 +69,11 @@ namespace Phoenix.Model.Dal.Repositories
         /// <returns>List of meetings.</returns>
         public IList<WorkMeeting> GetMeetings(DateTime startDate, DateTime endDate)
         {
-            // The upper bound is the end date plus one day, inclusive, and time parts are kept.
-            // With an end of the 5th at midnight, a meeting starting at the 6th 00:00 is still
-            // included.
+            // The end date is taken whole, up to but not including the next midnight; the start keeps
+            // its time part. With an end of the 5th, a meeting starting at the 6th 00:00 is left out.
             return (from meeting in Session.Linq<WorkMeeting>()
                     where
-                         meeting.StartDate >= startDate && meeting.StartDate <= endDate.AddDays(1)
+                         meeting.StartDate >= startDate && meeting.StartDate < endDate.Date.AddDays(1)
                     select meeting).ToList();
         }
 

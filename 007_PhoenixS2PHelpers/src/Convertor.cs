@@ -141,7 +141,7 @@ namespace Phoenix.S2P.Helpers
         /// Runs the whole conversion: configure the target session, read every source table, then
         /// save everything. Finished is raised only when every step succeeds. Otherwise the
         /// exception is logged as fatal and ErrorOccured is raised instead. Either way the source
-        /// connection is closed and the timings are logged.
+        /// connection and the target session are closed and the timings are logged.
         /// </summary>
         public void Compute()
         {
@@ -192,6 +192,13 @@ namespace Phoenix.S2P.Helpers
                 finally
                 {
                     Connection.Close();
+                    // Disposing the session rolls back a transaction that a failure left open and
+                    // releases its connection; its factory is closed after it.
+                    if (Session != null)
+                    {
+                        Session.Dispose();
+                        Session.SessionFactory.Dispose();
+                    }
                 }
             }
 
@@ -264,8 +271,10 @@ namespace Phoenix.S2P.Helpers
         /// </summary>
         string ConvertIntoRtf(string text)
         {
-            var rtb = new RichTextBox() { Text = text };
-            return rtb.Rtf;
+            using (var rtb = new RichTextBox() { Text = text })
+            {
+                return rtb.Rtf;
+            }
         }
 
         /// <summary>
@@ -482,26 +491,27 @@ namespace Phoenix.S2P.Helpers
                 var thisPatient = new Patient();
                 var id = (int)row["id_patient"];
                 thisPatient.LastName = (string)row["Nom"];
-                thisPatient.FirstName = (string)row["Prenom"];
+                thisPatient.FirstName = row["Prenom"] as string;
 
-                thisPatient.PlaceOfBirth = (string)row["Lieu_Naissance"];
+                thisPatient.PlaceOfBirth = row["Lieu_Naissance"] as string;
                 thisPatient.DateOfBirth = (DateTime)row["DateNaissance"];
 
                 var address = new Address();
-                address.Street = (string)row["Adresse"];
-                address.City = (string)row["Ville"];
-                address.PostalCode = (string)row["Code_Postal"];
+                address.Street = row["Adresse"] as string;
+                address.City = row["Ville"] as string;
+                address.PostalCode = row["Code_Postal"] as string;
                 thisPatient.Address = address;
 
-                thisPatient.PhonePrivate = (string)row["Telephone_Prive"];
-                thisPatient.PhonePro = (string)row["Telephone_Professionel"];
-                thisPatient.Sex = (((string)row["Sexe"])).ToUpper();
-                thisPatient.Mail = (string)row["Mail"];
+                thisPatient.PhonePrivate = row["Telephone_Prive"] as string;
+                thisPatient.PhonePro = row["Telephone_Professionel"] as string;
+                if (!row["Sexe"].Equals(DBNull.Value))
+                    thisPatient.Sex = (((string)row["Sexe"])).ToUpper();
+                thisPatient.Mail = row["Mail"] as string;
                 thisPatient.InscriptionDate = (DateTime)row["Prem_Consult"];
 
-                // The two reason columns are joined with no separator. For example, "Back" and
-                // "ache" give "Backache".
-                thisPatient.Reason = (string)row["Motif_1"] + (string)row["Motif_2"];
+                // The two reason columns are joined with no separator, a null one adding nothing. For
+                // example, "Back" and "ache" give "Backache".
+                thisPatient.Reason = (row["Motif_1"] as string) + (row["Motif_2"] as string);
                 // Null id columns leave the reputation and insurance unset. Otherwise they are
                 // resolved against the lists loaded before patients.
                 thisPatient.Reputation = !row["id_Reputation"].Equals(DBNull.Value) ? GetReputations((int)row["id_Reputation"]) : null;
@@ -553,7 +563,7 @@ namespace Phoenix.S2P.Helpers
                     thisPicture.Remark = (string)row["Remarques"];
                 if (!row["BinPic"].Equals(DBNull.Value))
                     thisPicture.Bitmap = (byte[])row["BinPic"];
-                if (!row["Thumb"].Equals(DBNull.Value))
+                else if (!row["Thumb"].Equals(DBNull.Value))
                     thisPicture.Bitmap = (byte[])row["Thumb"];
 
                 var patient = GetPatient((int)row["id_Patient"]);

@@ -66,10 +66,12 @@ namespace Phoenix.Tests
             Assert.Equal(new[] { "Checkup", "Follow-up" }, jean.Meetings.Select(item => item.Title).OrderBy(title => title));
             Assert.Equal("Arnica", jean.Prescriptions.Single().Drugs.Single().Title);
             Assert.Equal("Granule", jean.Prescriptions[0].Drugs[0].Type.Title);
-            Assert.Equal(new byte[] { 3, 4 }, jean.Pictures.Single().Bitmap);
+            Assert.Equal(new byte[] { 1, 2 }, jean.Pictures.Single().Bitmap);
 
             var marie = patients[1];
             Assert.Equal("N.A.", marie.Reputation.Title);
+            Assert.Equal("Cough", marie.Reason);
+            Assert.Null(marie.Mail);
             Assert.Null(marie.Insurance);
             Assert.Equal("Specialist", marie.Doctors.Single().Specialisation.Title);
             Assert.Empty(marie.MedicalCards);

@@ -17,7 +17,7 @@ CREATE TABLE PATIENT (id_patient INT, Nom TEXT, Prenom TEXT, Lieu_Naissance TEXT
 INSERT INTO PATIENT VALUES
     (10, 'DUPONT', 'Jean', 'Namur', '1970-05-06 00:00:00', 'Rue 2', 'Namur', '5000', '081 22', '081 23', 'm', 'jean@example.org', '2001-02-03 00:00:00', 'Back', 'ache',
         1, 1, 1, 2, '2020-01-02 00:00:00', 'Allergic to nuts', 'Second card', NULL, '', NULL),
-    (11, 'MARTIN', 'Marie', 'Liege', '1985-07-08 00:00:00', 'Rue 3', 'Liege', '4000', '', '', 'F', '', '2010-01-01 00:00:00', 'Cough', '',
+    (11, 'MARTIN', 'Marie', NULL, '1985-07-08 00:00:00', 'Rue 3', 'Liege', '4000', NULL, NULL, 'F', NULL, '2010-01-01 00:00:00', 'Cough', NULL,
         2, NULL, 3, NULL, NULL, NULL, NULL, NULL, NULL, NULL);
 
 CREATE TABLE RendezVous (id_Rdv INT, came_to_rdv BIT, a_paye BIT, Debut DATETIME, Fin DATETIME, Titre TEXT, Message TEXT, id_Patient INT);

@@ -159,9 +159,9 @@ namespace Phoenix.Translation
         public void SetLanguage(Language language)
         {
             // The enum name, for example "EN" for Language.EN, is matched against Abreviation;
-            // other rows' isActive values are not changed here.
-            string cmdString = string.Format("UPDATE Language SET isActive = 1 WHERE Abreviation = '{0}';", language.ToString());
-            this.NonQueryDatabase(cmdString);
+            // that row is made active and every other row inactive.
+            string cmdString = "UPDATE Language SET isActive = (Abreviation = @language);";
+            this.NonQueryDatabase(cmdString, new SQLiteParameter("@language", language.ToString()));
         }
 
         int NonQueryDatabase(string query, params SQLiteParameter[] parameters)

@@ -6,12 +6,6 @@ CREATE TABLE Language (
 
 INSERT INTO Language (ID, Abreviation, isActive) VALUES (0, 'FR', 1), (1, 'EN', 0), (2, 'ES', 0);
 
--- Turning one language on turns the others off.
-CREATE TRIGGER Language_SingleActive AFTER UPDATE OF isActive ON Language WHEN NEW.isActive = 1
-BEGIN
-    UPDATE Language SET isActive = 0 WHERE ID <> NEW.ID;
-END;
-
 CREATE TABLE BaseText (
     ID INTEGER PRIMARY KEY,
     Value TEXT NOT NULL

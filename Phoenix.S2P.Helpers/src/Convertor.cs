@@ -85,7 +85,7 @@ namespace Phoenix.S2P.Helpers
             // The "DBInsert" configuration section supplies the practice, the default user and the
             // doctor types. The values read from it replace the doctor and homeopath types built
             // above.
-            var section = (Phoenix.S2P.Helpers.DbInsert)ConfigurationManager.GetSection("DBInsert");
+            var section = (DbInsert)ConfigurationManager.GetSection("DBInsert");
 
             defaultPractice = section.Practice;
             user = section.User;
@@ -293,35 +293,35 @@ namespace Phoenix.S2P.Helpers
         {
             if (Doctors == null)
                 LoadDoctors();
-            return Doctors.Cast<Tuple<Doctor>>().Where(doctor => doctor.ID == id).FirstOrDefault().Value;
+            return Doctors.Where(doctor => doctor.ID == id).FirstOrDefault().Value;
         }
 
         Drug GetDrug(long id)
         {
             if (Drugs == null)
                 LoadDrugs();
-            return Drugs.Cast<Tuple<Drug>>().Where(drug => drug.ID == id).FirstOrDefault().Value;
+            return Drugs.Where(drug => drug.ID == id).FirstOrDefault().Value;
         }
 
         DrugType GetDrugType(long id)
         {
             if (DrugTypes == null)
                 LoadDrugTypes();
-            return DrugTypes.Cast<Tuple<DrugType>>().Where(type => type.ID == id).FirstOrDefault().Value;
+            return DrugTypes.Where(type => type.ID == id).FirstOrDefault().Value;
         }
 
         Insurance GetInsurance(long id)
         {
             if (Insurances == null)
                 LoadInsurances();
-            return Insurances.Cast<Tuple<Insurance>>().Where(insurance => insurance.ID == id).FirstOrDefault().Value;
+            return Insurances.Where(insurance => insurance.ID == id).FirstOrDefault().Value;
         }
 
         Patient GetPatient(long id)
         {
             if (Patients == null)
                 LoadPatients();
-            return Patients.Cast<Tuple<Patient>>().Where(patient => patient.ID == id).FirstOrDefault().Value;
+            return Patients.Where(patient => patient.ID == id).FirstOrDefault().Value;
         }
 
         Reputation GetReputations(long id)
@@ -329,7 +329,7 @@ namespace Phoenix.S2P.Helpers
             Reputation ret;
             if (Reputations == null)
                 LoadReputations();
-            ret = Reputations.Cast<Tuple<Reputation>>().Where(reputation => reputation.ID == id).FirstOrDefault().Value;
+            ret = Reputations.Where(reputation => reputation.ID == id).FirstOrDefault().Value;
             return ret;
         }
 
@@ -505,7 +505,7 @@ namespace Phoenix.S2P.Helpers
                 thisPatient.PhonePrivate = row["Telephone_Prive"] as string;
                 thisPatient.PhonePro = row["Telephone_Professionel"] as string;
                 if (!row["Sexe"].Equals(DBNull.Value))
-                    thisPatient.Sex = (((string)row["Sexe"])).ToUpper();
+                    thisPatient.Sex = ((string)row["Sexe"]).ToUpper();
                 thisPatient.Mail = row["Mail"] as string;
                 thisPatient.InscriptionDate = (DateTime)row["Prem_Consult"];
 

@@ -185,7 +185,7 @@ namespace Phoenix.Translation
                     connect.Open();
 
                     // Execute the command.
-                    numRows = (int)instructionCommand.ExecuteNonQuery();
+                    numRows = instructionCommand.ExecuteNonQuery();
 
                     // Close connection after command execution.
                     connect.Close();  
@@ -238,7 +238,7 @@ namespace Phoenix.Translation
                     connect.Open();
 
                     // Execute the command and get the result.
-                    object retorno = (object)instructionCommand.ExecuteScalar();
+                    object retorno = instructionCommand.ExecuteScalar();
 
                     // Close connection after command execution.
                     connect.Close();

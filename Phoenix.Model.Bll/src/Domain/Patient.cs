@@ -251,7 +251,7 @@ namespace Phoenix.Model.Bll.Domain
         /// </summary>
         public virtual void Add(Relation relation)
         {
-            int count = familyMembers.Cast<Relation>().Where(current => current.Member.ID == relation.Member.ID).Count();
+            int count = familyMembers.Where(current => current.Member.ID == relation.Member.ID).Count();
             if (count > 0)
                 throw new ArgumentException("This parent is already in the list");
 

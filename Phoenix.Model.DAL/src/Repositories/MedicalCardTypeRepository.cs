@@ -28,9 +28,8 @@ namespace Phoenix.Model.Dal.Repositories
         public override bool IsReferenced(MedicalCardType item)
         {
             // Counts every medical card across all patients whose type is this item, so a card
-            // type in use by any patient's card blocks deletion. The cast is needed for the query
-            // provider to join into the card collection.
-            return (from p in Session.Linq<Patient>().Cast<Patient>()
+            // type in use by any patient's card blocks deletion.
+            return (from p in Session.Linq<Patient>()
                     from c in p.MedicalCards
                     where c.Type == item
                     select c).Count() > 0;

@@ -48,7 +48,7 @@ namespace Phoenix.Model.Dal.Repositories
         public override bool IsReferenced(PathologicEvent item)
         {
             // Referenced when any patient's pathology collection contains this event.
-            return (from p in Session.Linq<Patient>().Cast<Patient>()
+            return (from p in Session.Linq<Patient>()
                     where p.Pathologies.Contains(item)
                     select p).Count() > 0;
         }

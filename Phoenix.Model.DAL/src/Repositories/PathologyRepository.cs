@@ -31,7 +31,7 @@ namespace Phoenix.Model.Dal.Repositories
         {
             // Looks through every patient's pathologic events for one that points at this
             // pathology. Pathologies that no patient event uses can be deleted.
-            return (from p in Session.Linq<Patient>().Cast<Patient>()
+            return (from p in Session.Linq<Patient>()
                     from pe in p.Pathologies
                     where pe.Pathology == item
                     select pe).Count() > 0;
@@ -55,7 +55,7 @@ namespace Phoenix.Model.Dal.Repositories
             }
 
             // Matches pathologies whose type is exactly this type.
-            return (from p in Session.Linq<Pathology>().Cast<Pathology>()
+            return (from p in Session.Linq<Pathology>()
                     where p.Type == pathologyType
                     select p).ToList();
         }

@@ -30,7 +30,7 @@ namespace Phoenix.Model.Dal.Repositories
         {
             // A type is in use while at least one pathology points to it, whether or not any
             // patient uses that pathology.
-            return (from p in Session.Linq<Pathology>().Cast<Pathology>()
+            return (from p in Session.Linq<Pathology>()
                     where p.Type == item
                     select p).Count() > 0;
         }

@@ -138,7 +138,7 @@ namespace Phoenix.Model.Dal.Repositories
         {            
             var criterion = new Patient { FirstName = "Marc-Olivier", LastName = "DUMONT" };
             
-            return Session.Linq<Patient>().Cast<Patient>().Where(patient => patient.FirstName == criterion.FirstName && patient.LastName == criterion.LastName).FirstOrDefault();
+            return Session.Linq<Patient>().Where(patient => patient.FirstName == criterion.FirstName && patient.LastName == criterion.LastName).FirstOrDefault();
         }
     }
 }   /* namespace Phoenix.Model.Dal.Repositories */

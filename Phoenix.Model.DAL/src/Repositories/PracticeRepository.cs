@@ -17,7 +17,7 @@ namespace Phoenix.Model.Dal.Repositories
         /// </summary>
         public override bool IsReferenced(Practice item)
         {            
-            return Session.Linq<User>().Cast<User>().Where(u => u.MainPractice == item).Count() > 0;
+            return Session.Linq<User>().Where(u => u.MainPractice == item).Count() > 0;
         }
     }
 }   /* namespace Phoenix.Model.Dal.Repositories */

@@ -15,7 +15,7 @@ namespace Phoenix.Model.Dal.Repositories
         public override bool IsReferenced(Prescription item)
         {
             // A prescription is in use while any patient's prescription collection contains it.
-            return Session.Linq<Patient>().Cast<Patient>().Where(p => p.Prescriptions.Contains(item)).Count() > 0;
+            return Session.Linq<Patient>().Where(p => p.Prescriptions.Contains(item)).Count() > 0;
         }
 
         /// <summary>

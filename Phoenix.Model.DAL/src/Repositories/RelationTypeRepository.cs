@@ -16,7 +16,7 @@ namespace Phoenix.Model.Dal.Repositories
          /// </summary>
          public override bool IsReferenced(RelationType item)
          {
-             return Session.Linq<Patient>().Cast<Patient>()
+             return Session.Linq<Patient>()
                 .Where(patient => patient.FamilyMembers.Any(relation => relation.Type == item))
                 .Count() > 0;
          }

@@ -17,7 +17,7 @@ namespace Phoenix.Model.Dal.Repositories
         /// </summary>
         public override bool IsReferenced(Reputation item)
         {
-            return Session.Linq<Patient>().Cast<Patient>()
+            return Session.Linq<Patient>()
                 .Where(p => p.Reputation == item )
                 .Count() > 0;
         }

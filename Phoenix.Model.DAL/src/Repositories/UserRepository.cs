@@ -19,7 +19,7 @@ namespace Phoenix.Model.Dal.Repositories
         /// </summary>
         public User GetDefaultUser()
         {
-            return Session.Linq<User>().Cast<User>()
+            return Session.Linq<User>()
                 .Where(u => u.IsDefault == true)
                 .FirstOrDefault();
         }

@@ -87,7 +87,7 @@ namespace Phoenix.Model.Dal.Repositories
         {
             // A work meeting listed in any patient's meetings counts as referenced. One such
             // patient is enough.
-            return (from p in Session.Linq<Patient>().Cast<Patient>()
+            return (from p in Session.Linq<Patient>()
                     where p.Meetings.Contains(item)
                     select p).Count() > 0;
         }

@@ -326,11 +326,9 @@ namespace Phoenix.S2P.Helpers
 
         Reputation GetReputations(long id)
         {
-            Reputation ret;
             if (Reputations == null)
                 LoadReputations();
-            ret = Reputations.Where(reputation => reputation.ID == id).FirstOrDefault().Value;
-            return ret;
+            return Reputations.Where(reputation => reputation.ID == id).FirstOrDefault().Value;
         }
 
         void LoadDoctors()

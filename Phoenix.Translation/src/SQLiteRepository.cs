@@ -75,10 +75,9 @@ namespace Phoenix.Translation
         public Int64 CalculateCount()
         {
             string cmdString = "SELECT COUNT(*) FROM BaseText;";
-            object retorno = this.QueryScalarDatabase(cmdString);
             // COUNT(*) comes back from SQLite as a 64-bit integer, so the cast matches what the
             // query returns.
-            return (Int64)retorno;
+            return (Int64)this.QueryScalarDatabase(cmdString);
         }
 
         /// <summary>

@@ -220,8 +220,6 @@ namespace Phoenix.Translation
         /// <returns>The formatted string.</returns>
         private static String CheckAndFormat(String format, Object[] args)
         {
-            String message = String.Empty;
-
             try
             {
                 return String.Format(format, args);
@@ -229,7 +227,7 @@ namespace Phoenix.Translation
             catch (ArgumentNullException exception)
             {
                 // Message and inner exception are passed to the (string, Exception) overload.
-                message = String.Format("The specified argument '{0}' is null and the translation is impossible!", exception.ParamName);
+                String message = String.Format("The specified argument '{0}' is null and the translation is impossible!", exception.ParamName);
 
                 throw new ArgumentNullException(message, exception);
             }
@@ -237,7 +235,7 @@ namespace Phoenix.Translation
             {
                 // The message includes the format string that failed, which may be the translated
                 // text rather than the caller's original.
-                message = String.Format("Impossible to format the string '{0}' for translation! Check the string to format.", format);
+                String message = String.Format("Impossible to format the string '{0}' for translation! Check the string to format.", format);
 
                 throw new FormatException(message, exception);
             }

@@ -10,9 +10,8 @@ namespace Phoenix.Helpers.Misc
         /// </summary>
         public static void Raise(this EventHandler eventHandler, object sender, EventArgs e)
         {
-            EventHandler handler = eventHandler;
             // With no handler attached, nothing happens.
-            if (handler != null)
+            if (eventHandler != null)
             {
                 eventHandler(sender, e);
             }
@@ -20,8 +19,7 @@ namespace Phoenix.Helpers.Misc
 
         public static void Raise<T>(this EventHandler<T> eventHandler, object sender, T e) where T : EventArgs
         {
-            EventHandler<T> handler = eventHandler;
-            if (handler != null)
+            if (eventHandler != null)
             {
                 eventHandler(sender, e);
             }

@@ -53,22 +53,15 @@ namespace Phoenix.Log.Writer
                 // the current query.
                 string oldQuery = Query;
 
-                try
+                using (Stream stream = GetEmbeddedFile(typeof(SQLitePersistor).Assembly.GetName().Name, @"Resources.db.sql"))
                 {
-                    using (Stream stream = GetEmbeddedFile(typeof(SQLitePersistor).Assembly.GetName().Name, @"Resources.db.sql"))
+                    using (StreamReader reader = new StreamReader(stream))
                     {
-                        using (StreamReader reader = new StreamReader(stream))
-                        {
-                            Query = reader.ReadToEnd();
-                        }
+                        Query = reader.ReadToEnd();
                     }
-                    // Arguments is empty at this point, so the script runs with no parameters bound.
-                    ExecuteNonQuery();
                 }
-                catch (Exception)
-                {
-                    throw;
-                }
+                // Arguments is empty at this point, so the script runs with no parameters bound.
+                ExecuteNonQuery();
                 Query = oldQuery;
             }
         }
@@ -167,12 +160,12 @@ namespace Phoenix.Log.Writer
                     SetArguments(command);
 
                     connection.Open();
-                    object affectedRows = command.ExecuteScalar();
+                    object result = command.ExecuteScalar();
                     connection.Close();
                     // The scalar is unboxed as long and then narrowed to int, so the query must
                     // return an INTEGER. A null result or another type throws
                     // InvalidCastException.
-                    return (int)(long)affectedRows;
+                    return (int)(long)result;
                 }
             }
         }

@@ -305,8 +305,7 @@ namespace Phoenix.Model.Bll.Domain
         /// </summary>
         public virtual List<MedicalCard> GetMedicalCardsOfType(MedicalCardType type)
         {
-            List<MedicalCard> countedCard = MedicalCards.Where(item => item.Type == type).ToList();
-            return countedCard;
+            return MedicalCards.Where(item => item.Type == type).ToList();
         }
 
         public virtual void Remove(BMI bmi)

@@ -31,8 +31,7 @@ namespace Phoenix.Model.Dal.Repositories
         /// </summary>
         public override void Create(Patient item)
         {
-            var doctors = item.Doctors;
-            foreach (var doctor in doctors)
+            foreach (var doctor in item.Doctors)
             {
                 // Save the doctors of a patient into the database!
                 Session.SaveOrUpdate(doctor);            
@@ -45,9 +44,7 @@ namespace Phoenix.Model.Dal.Repositories
         {
             // Load may hand back a proxy without hitting the database; a missing id only surfaces
             // when the proxy is first used.
-            var patient = Session.Load<Patient>(id);            
-
-            return patient;
+            return Session.Load<Patient>(id);
         }
 
         public override bool IsReferenced(Patient item)
@@ -115,14 +112,12 @@ namespace Phoenix.Model.Dal.Repositories
         /// </summary>
         public override void Update(Patient item)
         {
-            var doctors = item.Doctors;
-            foreach (var doctor in doctors)
+            foreach (var doctor in item.Doctors)
             {
                 Session.SaveOrUpdate(doctor);
             }
 
-            var medicalCards = item.MedicalCards;
-            foreach (var medicalCard in medicalCards)
+            foreach (var medicalCard in item.MedicalCards)
             {
                 Session.SaveOrUpdate(medicalCard);
             }

@@ -25,8 +25,7 @@ namespace Phoenix.Model.Dal.Repositories
         public List<Prescription> Search(Patient patient, DateTime start, DateTime end)
         {
             var result = new List<Prescription>();
-            var references = patient.Prescriptions;            
-            foreach (Prescription prescription in references)
+            foreach (Prescription prescription in patient.Prescriptions)
             {
                 if (prescription.CreationDate >= start && prescription.CreationDate <= end)
                     result.Add(prescription);

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
-using System.Reflection;
 using NHibernate;
 using NHibernate.Linq;
 using Phoenix.Model.Bll.Domain;
@@ -166,9 +165,7 @@ namespace Phoenix.Model.Dal.Repositories
         /// <returns> An enumerable collection of all items of #T </returns>
         public List<T> GetAllRows()
         {
-            var res = from item in Session.Linq<T>()
-                select item;
-            return res.ToList();
+            return Session.Linq<T>().ToList();
         }
 
         /// <summary>
@@ -199,15 +196,10 @@ namespace Phoenix.Model.Dal.Repositories
         /// <param name="propertyName">The property on which order.</param>
         public void Order(IList<T> list, string propertyName)
         {
-            // Sorting reads the property by reflection on each element; an unknown name leaves pi
-            // null and throws. The sorted copy is then written back so the caller's list is
+            // Sorting reads the property by reflection on each element; an unknown name finds no
+            // property and throws. The sorted copy is then written back so the caller's list is
             // reordered in place.
-            var ordered = list.OrderBy(e =>
-            {
-                PropertyInfo pi = e.GetType().GetProperty(propertyName);
-                object val = pi.GetValue(e, null);
-                return val;
-            }).ToList();
+            var ordered = list.OrderBy(e => e.GetType().GetProperty(propertyName).GetValue(e, null)).ToList();
             for (var i = 0; i < ordered.Count; i++)
                 list[i] = ordered[i];
         }

@@ -177,7 +177,7 @@ namespace Phoenix.S2P.Helpers
 
                     // The write phase is timed apart from the read phase, so the log reports both
                     // durations separately.
-                    using (var benchmarkRW = new Benchmark(writeReport))
+                    using (var benchmarkWrite = new Benchmark(writeReport))
                     {
                         SaveAll();
                     }
@@ -217,19 +217,19 @@ namespace Phoenix.S2P.Helpers
         /// text. For example, suffix "2" reads FICHE_SUPPL_2 and gives the title "Fiche médicale
         /// supplémentaire 2".
         /// </summary>
-        void AddAditionalMCard(DataRow row, Patient thisPatient, string suffix)
+        void AddAdditionalMedicalCard(DataRow row, Patient thisPatient, string suffix)
         {
             if (!row["FICHE_SUPPL_" + suffix].Equals(DBNull.Value) && !String.IsNullOrEmpty((string)row["FICHE_SUPPL_" + suffix]))
             {
-                var supplMCard1 = new MedicalCard();
-                supplMCard1.Title = "Fiche médicale supplémentaire " + suffix;
+                var additionalCard = new MedicalCard();
+                additionalCard.Title = "Fiche médicale supplémentaire " + suffix;
 
-                supplMCard1.Remark = ConvertIntoRtf((string)row["FICHE_SUPPL_" + suffix]);
-                supplMCard1.Type = medicalCardType;
+                additionalCard.Remark = ConvertIntoRtf((string)row["FICHE_SUPPL_" + suffix]);
+                additionalCard.Type = medicalCardType;
                 // Creation and update dates both take the patient's last update, or today's date
                 // when that column is null.
-                supplMCard1.CreationDate = supplMCard1.UpdateDate = !row["Derniere_MAJ"].Equals(DBNull.Value) ? (DateTime?)(row["Derniere_MAJ"]) : DateTime.Today;
-                thisPatient.Add(supplMCard1);
+                additionalCard.CreationDate = additionalCard.UpdateDate = !row["Derniere_MAJ"].Equals(DBNull.Value) ? (DateTime?)(row["Derniere_MAJ"]) : DateTime.Today;
+                thisPatient.Add(additionalCard);
             }
         }
 
@@ -324,7 +324,7 @@ namespace Phoenix.S2P.Helpers
             return Patients.Where(patient => patient.ID == id).FirstOrDefault().Value;
         }
 
-        Reputation GetReputations(long id)
+        Reputation GetReputation(long id)
         {
             if (Reputations == null)
                 LoadReputations();
@@ -347,14 +347,14 @@ namespace Phoenix.S2P.Helpers
                     thisDoctor.FirstName = (string)row["Prenom"];
                 if (!row["Nom"].Equals(DBNull.Value))
                     thisDoctor.LastName = ((string)row["Nom"]).ToUpper();
-                var thisAdress = new Address();
+                var thisAddress = new Address();
                 if (!row["Adresse"].Equals(DBNull.Value))
-                    thisAdress.Street = (string)row["Adresse"];
+                    thisAddress.Street = (string)row["Adresse"];
                 if (!row["Ville"].Equals(DBNull.Value))
-                    thisAdress.City = (string)row["Ville"];
+                    thisAddress.City = (string)row["Ville"];
                 if (!row["CodePostal"].Equals(DBNull.Value))
-                    thisAdress.PostalCode = (string)row["CodePostal"];
-                thisDoctor.Address = thisAdress;
+                    thisAddress.PostalCode = (string)row["CodePostal"];
+                thisDoctor.Address = thisAddress;
                 if (!row["Telephone"].Equals(DBNull.Value))
                     thisDoctor.PhonePro = (string)row["Telephone"];
                 if (!row["Fax"].Equals(DBNull.Value))
@@ -512,7 +512,7 @@ namespace Phoenix.S2P.Helpers
                 thisPatient.Reason = (row["Motif_1"] as string) + (row["Motif_2"] as string);
                 // Null id columns leave the reputation and insurance unset. Otherwise they are
                 // resolved against the lists loaded before patients.
-                thisPatient.Reputation = !row["id_Reputation"].Equals(DBNull.Value) ? GetReputations((int)row["id_Reputation"]) : null;
+                thisPatient.Reputation = !row["id_Reputation"].Equals(DBNull.Value) ? GetReputation((int)row["id_Reputation"]) : null;
 
                 thisPatient.Insurance = !row["id_Honoraire"].Equals(DBNull.Value) ? GetInsurance((int)row["id_Honoraire"]) : null;
 
@@ -537,10 +537,10 @@ namespace Phoenix.S2P.Helpers
                 // The main card is added first, then the supplementary cards 1 to 4, in that
                 // order.
                 AddMedicalCard(row, thisPatient);
-                AddAditionalMCard(row, thisPatient, "1");
-                AddAditionalMCard(row, thisPatient, "2");
-                AddAditionalMCard(row, thisPatient, "3");
-                AddAditionalMCard(row, thisPatient, "4");
+                AddAdditionalMedicalCard(row, thisPatient, "1");
+                AddAdditionalMedicalCard(row, thisPatient, "2");
+                AddAdditionalMedicalCard(row, thisPatient, "3");
+                AddAdditionalMedicalCard(row, thisPatient, "4");
 
                 list.Add(new Tuple<Patient>(id, thisPatient));
             }
@@ -610,13 +610,13 @@ namespace Phoenix.S2P.Helpers
             Connection.Close();
             foreach (DataRow row in set.Tables[0].Rows)
             {
-                var thisRepu = new Reputation();
+                var thisReputation = new Reputation();
                 var id = (int)row["id_Reputation"];
                 var title = (string)row["Label"];
                 // An empty label becomes "N.A.", so every reputation has a non-empty title.
-                thisRepu.Title = string.IsNullOrEmpty(title) ? "N.A." : title;
+                thisReputation.Title = string.IsNullOrEmpty(title) ? "N.A." : title;
 
-                list.Add(new Tuple<Reputation>(id, thisRepu));
+                list.Add(new Tuple<Reputation>(id, thisReputation));
             }
             Reputations = list;
         }
@@ -640,8 +640,8 @@ namespace Phoenix.S2P.Helpers
             foreach (var insurance in Insurances)
                 Session.Save(insurance.Value);
             Logger.Info("Insurances done...");
-            foreach (var repution in Reputations)
-                Session.Save(repution.Value);
+            foreach (var reputation in Reputations)
+                Session.Save(reputation.Value);
             Logger.Info("Reputations done...");
             foreach (var type in DrugTypes)
                 Session.Save(type.Value);

@@ -91,11 +91,11 @@ namespace Phoenix.Translation
             // key as wildcards, so this can report matches that are not exact.
             string cmdString = "SELECT COUNT(*) FROM BaseText WHERE value LIKE @key;";
             // A null key is sent as an empty string, so the parameter always has a value.
-            object retorno = this.QueryScalarDatabase(cmdString, new SQLiteParameter("@key", keyToCheck ?? string.Empty));
+            object result = this.QueryScalarDatabase(cmdString, new SQLiteParameter("@key", keyToCheck ?? string.Empty));
 
             // The type check keeps a null or non-integer result from throwing; both count as "not
             // present".
-            return retorno is Int64 && ((Int64)retorno) > 0;
+            return result is Int64 && ((Int64)result) > 0;
         }
 
         /// <summary>
@@ -120,14 +120,14 @@ namespace Phoenix.Translation
                 // Fill the dictionary.
                 String translatedValue;
 
-                foreach (DataRow iRow in data.Tables[0].Rows)
+                foreach (DataRow row in data.Tables[0].Rows)
                 {
                     // Rows without a translation map to their own base text, so untranslated
                     // phrases still count as known.
-                    translatedValue = iRow["TranslatedValue"].Equals(DBNull.Value) ? (String)iRow["Value"] : (String)iRow["TranslatedValue"];
+                    translatedValue = row["TranslatedValue"].Equals(DBNull.Value) ? (String)row["Value"] : (String)row["TranslatedValue"];
                     // Keys are lower-cased to match the lower-cased lookup in Translate; two
                     // values differing only by case throw on Add as duplicate keys.
-                    translations.Add(((String)iRow["Value"]).ToLower(), translatedValue);
+                    translations.Add(((String)row["Value"]).ToLower(), translatedValue);
                 }
 
                 // Return the dictionary
@@ -167,10 +167,10 @@ namespace Phoenix.Translation
         {
             int numRows = 0;
 
-            using(SQLiteConnection connect = new SQLiteConnection(this.connectionString))
+            using(SQLiteConnection connection = new SQLiteConnection(this.connectionString))
             {
                 // Create a new command for our connection.
-                using (SQLiteCommand instructionCommand = new SQLiteCommand(connect))
+                using (SQLiteCommand instructionCommand = new SQLiteCommand(connection))
                 {
                     // Set command text to the corresponding query string.
                     // And set the type of command to be the text type.
@@ -181,13 +181,13 @@ namespace Phoenix.Translation
                     instructionCommand.Parameters.AddRange(parameters);
 
                     // Open connection to execute the command.
-                    connect.Open();
+                    connection.Open();
 
                     // Execute the command.
                     numRows = instructionCommand.ExecuteNonQuery();
 
                     // Close connection after command execution.
-                    connect.Close();  
+                    connection.Close();  
                 }
             }
             
@@ -198,9 +198,9 @@ namespace Phoenix.Translation
         {
             DataSet dataset = new DataSet();
             
-            using (SQLiteConnection connect = new SQLiteConnection(this.connectionString))
+            using (SQLiteConnection connection = new SQLiteConnection(this.connectionString))
             {
-                using (SQLiteCommand instructionCommand = new SQLiteCommand(connect))
+                using (SQLiteCommand instructionCommand = new SQLiteCommand(connection))
                 {
                     // Set command text to the corresponding query string.
                     // And set the type of command to be the text type.
@@ -209,11 +209,11 @@ namespace Phoenix.Translation
 
                     // The adapter is not disposed here; the connection and command are released by
                     // the enclosing using blocks.
-                    SQLiteDataAdapter adap = new SQLiteDataAdapter(instructionCommand);
+                    SQLiteDataAdapter adapter = new SQLiteDataAdapter(instructionCommand);
                     
                     // Use adapter for filling the requested information.
                     // This action opens and closes the connection automatically.
-                    adap.Fill(dataset);
+                    adapter.Fill(dataset);
                 }
             }
 
@@ -222,10 +222,10 @@ namespace Phoenix.Translation
 
         object QueryScalarDatabase(string query, params SQLiteParameter[] parameters)
         {
-            using(SQLiteConnection connect = new SQLiteConnection(this.connectionString))
+            using(SQLiteConnection connection = new SQLiteConnection(this.connectionString))
             {
                 // Create a new command for our connection.
-                using (SQLiteCommand instructionCommand = new SQLiteCommand(connect))
+                using (SQLiteCommand instructionCommand = new SQLiteCommand(connection))
                 {
                     // Set command text to the corresponding query string.
                     // And set the type of command to be the text type.
@@ -234,16 +234,16 @@ namespace Phoenix.Translation
                     instructionCommand.Parameters.AddRange(parameters);
 
                     // Open connection to execute the command.
-                    connect.Open();
+                    connection.Open();
 
                     // Execute the command and get the result.
-                    object retorno = instructionCommand.ExecuteScalar();
+                    object result = instructionCommand.ExecuteScalar();
 
                     // Close connection after command execution.
-                    connect.Close();
+                    connection.Close();
 
                     // Return the result of the query.
-                    return retorno;
+                    return result;
                 }
             }
         }

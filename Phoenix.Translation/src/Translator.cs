@@ -171,7 +171,7 @@ namespace Phoenix.Translation
                 }
 
                 // Lookups are case-insensitive because dictionary keys are stored lower-cased.
-                String local = format.ToLower();
+                String key = format.ToLower();
 
                 // Check if dictionary is loaded yet.
                 if (dictionary == null || dictionary.Count == 0)
@@ -181,11 +181,11 @@ namespace Phoenix.Translation
                     dictionary = repository.GetTranslations();
                 }
 
-                // Check if the locaal text is in the dictionary, otherwise add in the database to be translated later.
-                if (!dictionary.ContainsKey(local))
+                // Check if the key is in the dictionary, otherwise add in the database to be translated later.
+                if (!dictionary.ContainsKey(key))
                 {
                     // If the translation does not exist in the dictionary, but exists in the base, then it is not a new text.
-                    if (!repository.ExistInRepository(local))
+                    if (!repository.ExistInRepository(key))
                     {
                         // New phrases are inserted with their original casing and are not added to
                         // the in-memory dictionary, so the repository is queried again on every
@@ -198,7 +198,7 @@ namespace Phoenix.Translation
 
                 // The translated text becomes the format string, so it must keep the same
                 // placeholders as the source.
-                format = dictionary[local];
+                format = dictionary[key];
 
                 return CheckAndFormat(format, args);
             }

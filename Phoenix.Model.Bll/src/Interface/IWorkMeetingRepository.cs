@@ -9,7 +9,7 @@ namespace Phoenix.Model.Bll.Interface
     /// </summary>
     public interface IWorkMeetingRepository : IRepository<WorkMeeting>, IDisposable
     {
-        IList<WorkMeeting> GetMeetings(Patient with);
+        IList<WorkMeeting> GetMeetings(Patient without);
 
         IList<WorkMeeting> GetMeetings(DateTime date);
 

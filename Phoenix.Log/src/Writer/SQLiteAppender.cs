@@ -11,8 +11,8 @@ namespace Phoenix.Log.Writer
         #region Ctor(s)
 
         /// <summary>
-        /// Internal; instances come from SQLiteAppenderFactory, which keeps a single shared
-        /// appender.
+        /// Internal; instances come from SQLiteAppenderFactory, one for each sender over a shared
+        /// persistor.
         /// </summary>
         internal SQLiteAppender(IPersistor persistor)
         {
